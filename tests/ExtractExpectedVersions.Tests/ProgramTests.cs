@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Reflection;
+using Xunit;
+
+public class ProgramTests
+{
+    [Theory]
+    [InlineData("rayfin.rom.version=2.4.1-beta+g1a2b", "2.4.1-beta", "2.4.1-beta+g1a2b")]
+    [InlineData("ro.build.id=x", "", "")]
+    public void WritesExpectedVersions(string prop, string app_version, string rom_version)
+    {
+        var dir = Directory.CreateTempSubdirectory().FullName;
+        Directory.CreateDirectory(Path.Combine(dir, "SoldeNiaSoftwareUpdate/Rom"));
+        using (var archive = ZipFile.Open(Path.Combine(dir, "SoldeNiaSoftwareUpdate/Rom/update.zip"), ZipArchiveMode.Create))
+        using (var writer = new StreamWriter(archive.CreateEntry("system/build.prop").Open()))
+            writer.Write(prop + "\n");
+        var output = new StringWriter();
+        Console.SetOut(output);
+        Directory.SetCurrentDirectory(dir);
+
+        Assembly.Load("ExtractExpectedVersions").EntryPoint.Invoke(null, new object[] { new string[0] });
+
+        Assert.Equal("Detected ROM Version: " + rom_version + Environment.NewLine, output.ToString());
+        Assert.Equal("{\n" +
+            "    \"AppVersion\": \"" + app_version + "\",\n" +
+            "    \"RomVersion\": \"" + rom_version + "\"\n" +
+            "}", File.ReadAllText("ExpectedVersions.json"));
+    }
+}
