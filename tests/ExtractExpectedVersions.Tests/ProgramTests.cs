@@ -11,14 +11,13 @@ public class ProgramTests
     [InlineData("ro.build.id=x", "", "")]
     public void WritesExpectedVersions(string prop, string app_version, string rom_version)
     {
-        var dir = Directory.CreateTempSubdirectory().FullName;
-        Directory.CreateDirectory(Path.Combine(dir, "SoldeNiaSoftwareUpdate/Rom"));
-        using (var archive = ZipFile.Open(Path.Combine(dir, "SoldeNiaSoftwareUpdate/Rom/update.zip"), ZipArchiveMode.Create))
+        Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
+        Directory.CreateDirectory("SoldeNiaSoftwareUpdate/Rom");
+        using (var archive = ZipFile.Open("SoldeNiaSoftwareUpdate/Rom/update.zip", ZipArchiveMode.Create))
         using (var writer = new StreamWriter(archive.CreateEntry("system/build.prop").Open()))
             writer.Write(prop + "\n");
         var output = new StringWriter();
         Console.SetOut(output);
-        Directory.SetCurrentDirectory(dir);
 
         Assembly.Load("ExtractExpectedVersions").EntryPoint.Invoke(null, new object[] { new string[0] });
 
