@@ -11,11 +11,10 @@ class Program
 {
     static void Main(string[] args)
     {
-        FileInfo file = new("./SoldeNiaSoftwareUpdate/Rom/update.zip");
         string rom_version = string.Empty;
         string app_version = string.Empty;
 
-        using (var archive = ZipFile.Open(file.FullName, ZipArchiveMode.Read))
+        using (var archive = ZipFile.Open("./SoldeNiaSoftwareUpdate/Rom/update.zip", ZipArchiveMode.Read))
         {
             foreach (var entry in archive.Entries)
             {
